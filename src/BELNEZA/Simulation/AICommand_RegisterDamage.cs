@@ -109,6 +109,10 @@ namespace BELNEZA.Simulation {
                 if (reg.Data.DivideDamageForTargets == 1) {
                     order.TargetCount += targets.Count;
                 }
+                // The primary target's order goes out too, unless the primary was gathered.
+                if (!targets.Contains(target)) {
+                    AISystem.Instance.AddAISystemCommand(new DamageAISystemCommand(order, AISystem.Instance.TotalTicks, AISystem.Instance));
+                }
             } else {
                 // Combined mode: one order carries every gathered ID as a secondary target.
                 order.SecondaryTargetIDs.Clear();
