@@ -91,10 +91,10 @@ namespace Hail
             {
                 if (_notificationsList[i].ModeToShow == _currentModeType)
                 {
-                    var temp = i;
+                    var temp = _notificationsList[i];
                     PlayNotification(_notificationsList[i],()=>
                     {
-                        _notificationsList.RemoveAt(temp);
+                        _notificationsList.Remove(temp);
                         CheckNotifications();
                     });
                 }

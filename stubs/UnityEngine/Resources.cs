@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.Resources (Unity engine): loads assets by path from the program's
-// Resources folder. A text asset is the file whose name, less its extension, is the path.
+// Stand-in for UnityEngine.Resources (Unity engine): loads assets by path. A text asset is the file
+// under the program's Resources folder whose name, less its extension, is the path. Prefabs and
+// sprites are art and scenes that are not here: each path gives a blank placeholder named as the
+// asset (the path's last part); an empty path names no asset.
 using System;
 using System.IO;
 
@@ -9,24 +11,26 @@ namespace UnityEngine
     {
         public static T Load<T>(string path) where T : Object
         {
-            if (typeof(T) == typeof(TextAsset))
-            {
-                string file = FindFile(path);
-                return file == null ? null : new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) } as T;
-            }
-            return null;
-        }
-
-        private static string FindFile(string path)
-        {
-            string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
-            string dir = Path.GetDirectoryName(full);
-            if (!Directory.Exists(dir))
+            if (string.IsNullOrEmpty(path))
             {
                 return null;
             }
-            string[] files = Directory.GetFiles(dir, Path.GetFileName(full) + ".*");
-            return files.Length > 0 ? files[0] : null;
+            string assetName = Path.GetFileName(path);
+            if (typeof(T) == typeof(GameObject))
+            {
+                return new GameObject(assetName, true, false) as T;
+            }
+            if (typeof(T) == typeof(Sprite))
+            {
+                return new Sprite { name = assetName } as T;
+            }
+            if (typeof(T) == typeof(TextAsset))
+            {
+                string full = Path.Combine(AppContext.BaseDirectory, "Resources", path);
+                string[] files = Directory.Exists(Path.GetDirectoryName(full)) ? Directory.GetFiles(Path.GetDirectoryName(full), assetName + ".*") : new string[0];
+                return files.Length == 0 ? null : new TextAsset(File.ReadAllText(files[0])) { name = assetName } as T;
+            }
+            return null;
         }
     }
 }
