@@ -2,6 +2,9 @@ using UnityEngine;
 
 namespace Hail
 {
+    /// <summary>
+    /// The game's start: the first scene runs it, and it enters the menu.
+    /// </summary>
     public class GameModeManager : MonoBehaviour
     {
         /// <summary>
@@ -23,6 +26,13 @@ namespace Hail
         private void Awake()
         {
             Instance = this;
+        }
+
+        private void Start()
+        {
+            HailMenuMode.Config config = new HailMenuMode.Config();
+            CurrentModeData = config;
+            StartCoroutine(new HailMenuMode(config).Enter());
         }
     }
 }

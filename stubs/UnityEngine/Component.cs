@@ -15,6 +15,12 @@ namespace UnityEngine
 
         public GameObject gameObject { get; private set; }
 
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
+
         public Transform transform
         {
             get { return gameObject.transform; }
@@ -33,7 +39,6 @@ namespace UnityEngine
         internal void Attach(GameObject owner)
         {
             gameObject = owner;
-            name = owner.name;
         }
 
         internal void Activate()

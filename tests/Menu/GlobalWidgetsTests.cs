@@ -23,6 +23,34 @@ namespace Tests.Menu
             return EngineHost.DescribeScene();
         }
 
+        internal static void ClearCanvas()
+        {
+            Transform canvas = WindowsManager.Instance.transform;
+            for (int layer = 0; layer < canvas.childCount; layer++)
+            {
+                for (int i = canvas.GetChild(layer).childCount - 1; i >= 0; i--)
+                {
+                    Object.Destroy(canvas.GetChild(layer).GetChild(i).gameObject);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The open window of that name on the layer.
+        /// </summary>
+        internal static T Window<T>(UILayer layer, string name) where T : Component
+        {
+            Transform layerObject = WindowsManager.Instance.transform.GetChild((int)layer);
+            for (int i = 0; i < layerObject.childCount; i++)
+            {
+                if (layerObject.GetChild(i).name == name)
+                {
+                    return layerObject.GetChild(i).GetComponent<T>();
+                }
+            }
+            return null;
+        }
+
         [Fact]
         public void CalloutShowsOnTheDialogueLayerThenClosesAndCallsBack()
         {
@@ -222,7 +250,7 @@ namespace Tests.Menu
             Frames(1);
             Assert.Contains("HailGame/_AgroUILayer/AggroTest(Clone) clip=AggroTest(Clone)", Scene());
             Transform marker = HailGame.Instance.AgroUILayer.transform.GetChild(0);
-            Assert.Equal(new Vector3(100, 200.1f, 0), marker.position);
+            Assert.Equal(new Vector3(100, 200.1f, 100), marker.position);
             agro.StartAgro();
             Frames(1);
             Assert.Contains("_AgroUILayer/AggroTest", Scene());

@@ -298,7 +298,7 @@ namespace Hail.UI
 					{
 						textColor = UIColorsHelper.GetCurrencyColor(Types.HardCurrency, Color.white);
 					}
-					GlobalTopBarController.PlayCurrencyFlySequence(configs[i].Amount, textColor, pos, fxType, () => { wait = false; });
+					TopBar.PlayCurrencyFlySequence(configs[i].Amount, textColor, pos, fxType, () => { wait = false; });
 				}
 				while (wait)
 				{

@@ -6,12 +6,14 @@ namespace Hail.UI
     /// <summary>
     /// The UI canvas: one object per layer, the windows open on each, the loading views and the
     /// conversions between world, screen and canvas points. The canvas is ViewSize large and
-    /// centred on its origin; the screen matches it, with its origin at the bottom left, and the
-    /// world camera shows WorldUnitSize canvas units per world unit around the world's origin.
+    /// centred on its origin, PlaneDistance in front of the UI camera; the screen matches it, with
+    /// its origin at the bottom left, and the world camera shows WorldUnitSize canvas units per
+    /// world unit around the world's origin.
     /// </summary>
     public class WindowsManager : MonoBehaviour
     {
         private const float WorldUnitSize = 100f;
+        private const float PlaneDistance = 100f;
 
         private static WindowsManager _instance;
         private readonly Dictionary<UILayer, Transform> _layers = new Dictionary<UILayer, Transform>();
@@ -37,6 +39,7 @@ namespace Hail.UI
 
         private void Awake()
         {
+            transform.position = new Vector3(0, 0, PlaneDistance);
             foreach (UILayer layer in System.Enum.GetValues(typeof(UILayer)))
             {
                 GameObject layerObject = new GameObject(layer.ToString());
@@ -138,7 +141,7 @@ namespace Hail.UI
         public static Vector3 SuperCamToUICam(Vector3 worldPosition)
         {
             Vector2 canvasPoint = ScreenPointToUIRect(WorldToUIScreen(worldPosition));
-            return new Vector3(canvasPoint.x, canvasPoint.y, 0);
+            return new Vector3(canvasPoint.x, canvasPoint.y, PlaneDistance);
         }
     }
 }

@@ -7,12 +7,15 @@ namespace BELNEZA.Client.Gamedata
 
     /// <summary>
     /// The game data tables. Units maps a unit id to its AgentData definition (AgentData's short
-    /// keys); Programs maps a program id to its command lines.
+    /// keys); Programs maps a program id to its command lines; PlayerExperience holds a row per
+    /// player level.
     /// </summary>
     public class GamedataTables
     {
         public Dictionary<string, JObject> Units = new Dictionary<string, JObject>();
         public Dictionary<string, List<string>> Programs = new Dictionary<string, List<string>>();
+        public GamedataConstants Constants = new GamedataConstants();
+        public GamedataTable<int, PlayerExperienceData> PlayerExperience = new GamedataTable<int, PlayerExperienceData>();
 
         private Dictionary<string, string> _unitJSON;
 
