@@ -1,3 +1,4 @@
+using BELNEZA.Client;
 using UnityEngine;
 
 namespace Hail
@@ -28,11 +29,20 @@ namespace Hail
             Instance = this;
         }
 
+        /// <summary>
+        /// Logs the client in, then enters the menu.
+        /// </summary>
         private void Start()
         {
-            HailMenuMode.Config config = new HailMenuMode.Config();
-            CurrentModeData = config;
-            StartCoroutine(new HailMenuMode(config).Enter());
+            ClientManager.Instance.Login(err =>
+            {
+                if (err == null)
+                {
+                    HailMenuMode.Config config = new HailMenuMode.Config();
+                    CurrentModeData = config;
+                    StartCoroutine(new HailMenuMode(config).Enter());
+                }
+            });
         }
     }
 }

@@ -104,6 +104,10 @@ namespace UnityEngine
                 {
                     text.Append(" alpha=").Append(group.alpha.ToString("0.##", CultureInfo.InvariantCulture));
                 }
+                else if (component is AudioSource source && source.Played != null)
+                {
+                    text.Append(" sound=").Append(source.Played.name);
+                }
             }
             text.AppendLine();
             for (int i = 0; i < obj.transform.childCount; i++)

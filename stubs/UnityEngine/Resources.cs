@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Resources (Unity engine): loads assets by path. A text asset is the file
-// under the program's Resources folder whose name, less its extension, is the path. Prefabs and
-// sprites are art and scenes that are not here: each path gives a blank placeholder named as the
-// asset (the path's last part); an empty path names no asset.
+// under the program's Resources folder whose name, less its extension, is the path. Prefabs,
+// sprites and sounds are art and scenes that are not here: each path gives a blank placeholder
+// named as the asset (the path's last part); an empty path names no asset.
 using System;
 using System.IO;
 
@@ -23,6 +23,10 @@ namespace UnityEngine
             if (typeof(T) == typeof(Sprite))
             {
                 return new Sprite { name = assetName } as T;
+            }
+            if (typeof(T) == typeof(AudioClip))
+            {
+                return new AudioClip { name = assetName } as T;
             }
             if (typeof(T) == typeof(TextAsset))
             {

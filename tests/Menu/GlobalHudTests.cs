@@ -20,8 +20,9 @@ namespace Tests.Menu
         }
 
         [Fact]
-        public void StartBringsUpTheMenuAndSendsItsEvents()
+        public void StartLogsInAndBringsUpTheMenuAndSendsItsEvents()
         {
+            GameServer.Server.Restart();
             ClearCanvas();
             List<object> sent = new List<object>();
             Action<object> onReady = mode => sent.Add(mode);
@@ -38,7 +39,7 @@ namespace Tests.Menu
             string text = Scene();
             Assert.Contains("UICanvas/SCREEN/GlobalHud alpha=1\n", text.Replace("\r", ""));
             Assert.Contains("UICanvas/SCREEN/GlobalHud/GlobalBottomBar", text);
-            Assert.Contains("UICanvas/SCREEN/GlobalHud/GlobalTopBar", text);
+            Assert.Contains("UICanvas/SCREEN/GlobalHud/GlobalTopBar/_SoftCurrency text=\"1200\"", text);
             Assert.Contains("UICanvas/SCREEN/MainHub/_HomeTab", text);
             Assert.IsType<HailMenuMode.Config>(GameModeManager.Instance.CurrentModeData);
 

@@ -23,6 +23,14 @@ namespace Tests.Menu
             return EngineHost.DescribeScene();
         }
 
+        /// <summary>
+        /// Sets a serialized field, as Unity's deserializer does from a prefab.
+        /// </summary>
+        internal static void SetField(object target, string name, object value)
+        {
+            target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+        }
+
         internal static void ClearCanvas()
         {
             Transform canvas = WindowsManager.Instance.transform;

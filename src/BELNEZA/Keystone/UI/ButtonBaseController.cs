@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace BELNEZA.Keystone.UI
+{
+    public class ButtonBaseController : MonoBehaviour
+    {
+        public bool Interactable { get; set; } = true;
+    }
+}
