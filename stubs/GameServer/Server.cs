@@ -1,7 +1,8 @@
 // Stand-in for the game's server, which does not run here and is not rebuilt: an in-process server
 // that answers the client's JSON requests from a state of its own, read from GameServer/state.json
 // when it starts, and changes that state as each request says. Times are seconds since 1970 (UTC);
-// the state file gives them relative to the server's start.
+// the state file gives the tournament schedule relative to the server's start. A purchase for real
+// money goes to billing, whose stand-in always answers unpaid.
 using System;
 using System.IO;
 using System.Linq;
@@ -12,7 +13,10 @@ namespace GameServer
 {
     public static class Server
     {
+        private const int DraftOptionsCount = 3;
+
         private static JObject _state;
+        private static Random _random;
 
         /// <summary>
         /// Starts the server again from the state file, or from the state given.
@@ -20,6 +24,12 @@ namespace GameServer
         public static void Restart(string state = null)
         {
             _state = JObject.Parse(state ?? File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "state.json")));
+            _random = new Random(1);
+            foreach (JObject tournament in _state["tournaments"].Children<JObject>())
+            {
+                tournament["startTime"] = Now + (double)tournament["startsIn"];
+                tournament["endTime"] = Now + (double)tournament["endsIn"];
+            }
         }
 
         /// <summary>
@@ -52,7 +62,14 @@ namespace GameServer
             {
                 case "login":
                     RefillFreeChests();
-                    return new JObject { ["user"] = user, ["products"] = _state["products"] };
+                    return new JObject
+                    {
+                        ["user"] = user,
+                        ["products"] = _state["products"],
+                        ["tournaments"] = _state["tournaments"],
+                        ["tournament"] = _state["tournament"],
+                        ["freeEntryTokens"] = _state["freeEntryTokens"]
+                    };
                 case "claimLoginReward":
                     return new JObject { ["drops"] = Credit(ClaimLoginReward()), ["user"] = user };
                 case "buyProduct":
@@ -60,6 +77,9 @@ namespace GameServer
                     return new JObject { ["drops"] = Credit(Buy(product)), ["product"] = product, ["user"] = user };
                 case "upgradeFreeChest":
                     return new JObject { ["drop"] = UpgradeFreeChest() };
+                case "draftCard":
+                    DraftCard((string)call["card"]);
+                    return new JObject { ["tournament"] = _state["tournament"] };
             }
             throw new RequestError("unknown_action");
         }
@@ -102,6 +122,10 @@ namespace GameServer
         /// </summary>
         private static JToken Buy(JObject product)
         {
+            if ((bool?)product["realMoney"] == true)
+            {
+                throw new RequestError("unpaid");
+            }
             JToken tokens = product["tokens"];
             if (tokens == null)
             {
@@ -150,6 +174,30 @@ namespace GameServer
             rewards["claimable"] = false;
             rewards["claimedDays"] = (int)rewards["claimedDays"] + 1;
             return day["contents"] ?? new JArray(day["drop"]);
+        }
+
+        /// <summary>
+        /// A pick that is one of the current options joins the loadout; new options are drawn from
+        /// the card pool until the loadout is full.
+        /// </summary>
+        private static void DraftCard(string card)
+        {
+            JToken tournament = _state["tournament"];
+            if (!tournament["draftCardOptions"].Values<string>().Contains(card))
+            {
+                throw new RequestError("not_an_option");
+            }
+            ((JArray)tournament["loadout"]).Add(card);
+            bool full = tournament["loadout"].Count() >= ((int?)_state["draftCardsTotalCount"] ?? 10);
+            JArray pool = (JArray)_state["draftCardPool"].DeepClone();
+            JArray options = new JArray();
+            while (!full && options.Count < DraftOptionsCount)
+            {
+                int pick = _random.Next(pool.Count);
+                options.Add(pool[pick]);
+                pool.RemoveAt(pick);
+            }
+            tournament["draftCardOptions"] = options;
         }
 
         private static string Balance(string currency)

@@ -23,14 +23,14 @@ namespace Tests.Menu
         /// The server starts again from its state file, changed as the test says, and the client
         /// logs in.
         /// </summary>
-        private static void LogIn(Action<JObject> change = null)
+        internal static void LogIn(Action<JObject> change = null)
         {
             Server.Restart(State(change));
             ClientManager.Instance.Login(err => Assert.Null(err));
             ClearCanvas();
         }
 
-        private static string State(Action<JObject> change)
+        internal static string State(Action<JObject> change)
         {
             JObject state = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "state.json")));
             if (change != null)

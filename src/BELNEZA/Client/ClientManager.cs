@@ -43,7 +43,7 @@ namespace BELNEZA.Client
         }
 
         /// <summary>
-        /// The answer gives the player's stats and the products.
+        /// The answer gives the player's stats, the products and the tournaments.
         /// </summary>
         public void Login(Action<ResponseError> onComplete)
         {
@@ -52,6 +52,7 @@ namespace BELNEZA.Client
                 if (err == null)
                 {
                     ProductsManager.Instance = new ProductsManager(response["products"].ToObject<List<Product>>());
+                    Hail.TournamentManager.Instance = response.ToObject<Hail.TournamentManager>();
                 }
                 onComplete(err);
             });

@@ -14,7 +14,9 @@ namespace BELNEZA.Client
     {
         public enum ProductCategory
         {
-            FREE_CHEST
+            FREE_CHEST,
+            TOURNAMENT_ENTRY,
+            HARD_CURRENCY
         }
 
         private readonly List<Product> _products;

@@ -8,7 +8,7 @@ namespace BELNEZA.Client.Gamedata
     /// <summary>
     /// The game data tables. Units maps a unit id to its AgentData definition (AgentData's short
     /// keys); Programs maps a program id to its command lines; PlayerExperience holds a row per
-    /// player level.
+    /// player level, and TournamentData one per tournament.
     /// </summary>
     public class GamedataTables
     {
@@ -16,6 +16,7 @@ namespace BELNEZA.Client.Gamedata
         public Dictionary<string, List<string>> Programs = new Dictionary<string, List<string>>();
         public GamedataConstants Constants = new GamedataConstants();
         public GamedataTable<int, PlayerExperienceData> PlayerExperience = new GamedataTable<int, PlayerExperienceData>();
+        public GamedataTable<string, TournamentData> TournamentData = new GamedataTable<string, TournamentData>();
 
         private Dictionary<string, string> _unitJSON;
 
