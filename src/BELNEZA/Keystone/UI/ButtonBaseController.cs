@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace BELNEZA.Keystone.UI
@@ -10,7 +11,27 @@ namespace BELNEZA.Keystone.UI
 
     public class ButtonBaseController : MonoBehaviour
     {
+        [SerializeField] private GameObject _Selected;
+
+        public event Action Pressed;
+
         public bool Interactable { get; set; } = true;
+
+        /// <summary>
+        /// The handler of the button's click event; a button that is not interactable ignores it.
+        /// </summary>
+        public void Press()
+        {
+            if (Interactable && Pressed != null)
+            {
+                Pressed();
+            }
+        }
+
+        public void SetSelected(bool selected)
+        {
+            _Selected.SetActive(selected);
+        }
 
         /// <summary>
         /// A disabled button shows faded; with setInteractable, the state also decides whether the

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+
+namespace BELNEZA.Keystone.UI
+{
+    public interface ITabViewDelegate
+    {
+        List<TabViewCell> GetTabs();
+
+        int GetDefaultTab();
+
+        void OnTabsSetup();
+    }
+}
