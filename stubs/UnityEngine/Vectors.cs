@@ -24,11 +24,6 @@ namespace UnityEngine
         {
             get { return new Vector2(1, 1); }
         }
-
-        public override string ToString()
-        {
-            return string.Format("({0}, {1})", x, y);
-        }
     }
 
     public struct Vector3
@@ -87,11 +82,6 @@ namespace UnityEngine
         public override int GetHashCode()
         {
             return HashCode.Combine(x, y, z);
-        }
-
-        public override string ToString()
-        {
-            return string.Format("({0}, {1}, {2})", x, y, z);
         }
     }
 
