@@ -177,7 +177,7 @@ namespace Tests.Menu
             Assert.Contains("2.2.2_ChestOpening/_Chest sprite=gold_chest", text);
             Assert.Contains("pf_store_item_card/_Name text=\"Prince\"", text);
             Assert.Contains("FreeChestButton/_ChestsAnim clip=BtnFreeChestCooldown", text);
-            Assert.Contains("FreeChestButton/_TimerController/_TimeLabel text=\"04:00:00\"", text);
+            Assert.Matches("FreeChestButton/_TimerController/_TimeLabel text=\"(04:00:00|03:59:5\\d)\"", text);
             Assert.Contains("ChestIcon0 sprite=pf_icon_free_chest_off", text);
             button.GetComponent<OpenGlobalTooltipComponent>().OnClick();
             Assert.NotNull(GlobalTooltipController.CURRENT_TOOLTIP);

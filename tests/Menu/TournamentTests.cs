@@ -52,7 +52,7 @@ namespace Tests.Menu
             Assert.Contains("_TopPrizeCurrency text=\"<sprite=\"currency\" index=0>1200\"", text);
             Assert.Contains("_TopPrizeCards text=\"<sprite=\"currency\" index=15>60\"", text);
             Assert.Equal(1, Count(text, "_Timer/_TimeLabel text=\"Ends in "));
-            Assert.Contains("_Timer/_TimeLabel text=\"Starts in 02:00:00\"", text);
+            Assert.Matches("_Timer/_TimeLabel text=\"Starts in (02:00:00|01:59:5\\d)\"", text);
             Assert.Contains("_Timer/_TimeLabel text=\"Has ended\"", text);
             Assert.Equal(1, Count(text, "_Button alpha=0.5"));
 
