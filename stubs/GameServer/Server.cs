@@ -150,8 +150,9 @@ namespace GameServer
 
         private static JToken UpgradeFreeChest()
         {
+            RefillFreeChests();
             JObject freeChest = _state["products"].Children<JObject>().First(p => (string)p["category"] == "FREE_CHEST");
-            if ((int)FindProduct((string)freeChest["id"])["tokens"]["count"] <= 0)
+            if ((int)freeChest["tokens"]["count"] <= 0)
             {
                 throw new RequestError("no_free_chest_ready");
             }
