@@ -29,6 +29,7 @@ namespace Hail
         private List<NotificationInfo> _notificationsList = new List<NotificationInfo>();
         private GlobalNotifierController _notifierController;
         private GameModeManager.GameModeType _currentModeType;
+        private bool _playing;
         
         /// <summary>
         /// Silently dropped when no manager has awoken yet.
@@ -82,21 +83,28 @@ namespace Hail
         }
 
         /// <summary>
-        /// Plays queued notifications whose mode matches the current one. Each removes itself on
-        /// completion and checks the queue again.
+        /// Plays the first queued notification whose mode matches the current one, one at a time.
+        /// Each removes itself on completion and checks the queue again.
         /// </summary>
         private void CheckNotifications()
         {
+            if (_playing)
+            {
+                return;
+            }
             for (int i = 0; i < _notificationsList.Count; i++)
             {
                 if (_notificationsList[i].ModeToShow == _currentModeType)
                 {
                     var temp = _notificationsList[i];
+                    _playing = true;
                     PlayNotification(_notificationsList[i],()=>
                     {
+                        _playing = false;
                         _notificationsList.Remove(temp);
                         CheckNotifications();
                     });
+                    return;
                 }
             }
            
@@ -116,10 +124,11 @@ namespace Hail
         }
 
         /// <summary>
-        /// Removes the notifier from the canvas; queued notifications are kept.
+        /// Removes the notifier from the canvas; queued notifications are kept, the one playing too.
         /// </summary>
         private void CleanUpInternal()
         {
+            _playing = false;
             if (_notifierController != null)
             {
                 WindowsManager.RemoveFromCanvas(_notifierController.gameObject);

@@ -189,7 +189,10 @@ namespace Tests.Menu
             string scene = Scene();
             Assert.Contains("UICanvas/DIALOGUE/Global_NotifierTop/_NotifierAnim clip=Global_NotifierTop", scene);
             Assert.Contains("_NotifierIcon sprite=icon_", scene);
-            Assert.Contains("_NotifierText text=", scene);
+            Assert.Contains("_NotifierText text=\"Gift!\"", scene);
+            Frames(10);
+            Assert.Contains("_NotifierText text=\"Chest!\"", Scene());
+            Assert.Contains("clip=Global_NotifierTop", Scene());
 
             Frames(40);
             Assert.DoesNotContain("clip=Global_NotifierTop", Scene());
