@@ -11,7 +11,7 @@ namespace Tests.Menu
 {
     public class GlobalHudTests
     {
-        private static GlobalHudController OpenHud()
+        internal static GlobalHudController OpenHud()
         {
             ClearCanvas();
             GlobalHudController hud = WindowsManager.Open<GlobalHudController>("Hail/0.0_Global/GlobalHud", UILayer.SCREEN);

@@ -139,8 +139,10 @@ namespace Tests.Menu
         public void FreeChestButtonShowsReadyChestsAndATapBuysAndRevealsOne()
         {
             LogIn();
+            GlobalHudTests.OpenHud();
             FreeChestController button = FreeChestButton();
             string text = Scene();
+            Assert.Contains("GlobalTopBar/_SoftCurrency text=\"1200\"", text);
             Assert.Contains("FreeChestButton/_OpenText", text);
             Assert.DoesNotContain("FreeChestButton/_TimerController", text);
             Assert.Contains("FreeChestButton/_ChestsAnim clip=BtnFreeChestOpen02", text);
@@ -157,6 +159,7 @@ namespace Tests.Menu
             Assert.Contains("FreeChestButton/_ChestsAnim clip=BtnFreeChestOpen01", text);
             Assert.Contains("ChestIcon1 sprite=pf_icon_free_chest_off", text);
             Assert.Equal(1250, ClientManager.Instance.UserStat.SoftCurrency);
+            Assert.Contains("GlobalTopBar/_SoftCurrency text=\"1250\"", text);
         }
 
         [Fact]

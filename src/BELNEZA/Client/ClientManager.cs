@@ -5,6 +5,7 @@ namespace BELNEZA.Client
     using BELNEZA.Client.Model;
     using BELNEZA.Client.Player;
     using BELNEZA.Client.Service;
+    using BELNEZA.Events;
     using BELNEZA.Keystone.Services;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
@@ -60,7 +61,7 @@ namespace BELNEZA.Client
 
         /// <summary>
         /// Sends the request to the game server and calls back with its error or its result. A
-        /// result that holds the player's stats updates UserStat first.
+        /// result that holds the player's stats updates UserStat first, and tells the game.
         /// </summary>
         internal void Send<T>(string action, JObject parameters, Action<ResponseError, T> callback)
         {
@@ -76,6 +77,7 @@ namespace BELNEZA.Client
             if (result["user"] != null)
             {
                 UserStat = result["user"].ToObject<UserStat>();
+                GameEventsManager.Instance.BroadcastMessage(GameEvents.ON_USER_STAT_CHANGED);
             }
             callback(null, result.ToObject<T>());
         }

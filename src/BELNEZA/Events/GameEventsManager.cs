@@ -8,6 +8,7 @@ namespace BELNEZA.Events
         public const string ON_GAME_MODE_READY = "ON_GAME_MODE_READY";
         public const string ON_HAIL_MENU_FADE_IN_COMPLETE = "ON_HAIL_MENU_FADE_IN_COMPLETE";
         public const string ON_CURRENT_TOURNAMENT_TIMER_ENDED = "ON_CURRENT_TOURNAMENT_TIMER_ENDED";
+        public const string ON_USER_STAT_CHANGED = "ON_USER_STAT_CHANGED";
     }
 
     /// <summary>

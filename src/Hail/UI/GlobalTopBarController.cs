@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using BELNEZA.Client;
+using BELNEZA.Events;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,7 +10,8 @@ namespace Hail.UI
 {
     /// <summary>
     /// The bar at the top of the menu: the player's currencies, each with a button to its store
-    /// section. What it shows changes when a currency flies in, unless updates are locked.
+    /// section. What it shows changes when the player's stats change or a currency flies in, unless
+    /// updates are locked.
     /// </summary>
     public class GlobalTopBarController : MonoBehaviour
     {
@@ -40,6 +42,24 @@ namespace Hail.UI
         private void Awake()
         {
             ShowCurrencies();
+        }
+
+        private void OnEnable()
+        {
+            GameEventsManager.Instance.RegisterListener(GameEvents.ON_USER_STAT_CHANGED, OnUserStatChanged);
+        }
+
+        private void OnDisable()
+        {
+            GameEventsManager.Instance.UnregisterListener(GameEvents.ON_USER_STAT_CHANGED, OnUserStatChanged);
+        }
+
+        private void OnUserStatChanged()
+        {
+            if (!_locked)
+            {
+                ShowCurrencies();
+            }
         }
 
         public void Init(Action<StoreController.Section> onStore)
