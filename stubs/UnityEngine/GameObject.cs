@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.GameObject (Unity engine): an object of the scene with its components,
 // its place in the hierarchy and its active state. A prefab or its child loaded by Resources is a
 // blank placeholder: GetComponent<T>() adds a missing T, as if the prefab held it, with T's
-// [SerializeField] GameObject and Component fields filled by new blank children before T's Awake.
+// [SerializeField] GameObject and Component fields filled by new blank children, and its List and
+// array fields by empty ones, before T's Awake.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -117,8 +118,14 @@ namespace UnityEngine
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool reference = field.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(field.FieldType);
-                    if (!reference || field.GetCustomAttribute<SerializeField>() == null)
+                    bool list = field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+                    if (!(reference || list || field.FieldType.IsArray) || field.GetCustomAttribute<SerializeField>() == null)
                     {
+                        continue;
+                    }
+                    if (!reference)
+                    {
+                        field.SetValue(component, list ? Activator.CreateInstance(field.FieldType) : Array.CreateInstance(field.FieldType.GetElementType(), 0));
                         continue;
                     }
                     GameObject child = new GameObject(field.Name, true, false);
