@@ -34,6 +34,21 @@ namespace Tests.Simulation
             return new[] { attacker, enemies[0], enemies[1], enemies[2], enemies[3] };
         }
 
+        [Fact]
+        public void TwoLethalHitsInOneTickKillATowerAndScoreItOnce()
+        {
+            AIRegisters tower = Add("tower", 1, 9000, 11000, TOWER);
+            tower.Health = 50;
+            for (int i = 0; i < 2; i++)
+            {
+                AIRegisters attacker = WithProgram(Add("knight", 0, 9000, 10000), "REG_DAMAGE");
+                attacker.TargetID = tower.AgentID;
+                (attacker.Data.HitSpeed, attacker.Data.Range) = (0, 300);
+            }
+            Run(1);
+            Assert.Equal((1, 2, -110), (Sim.CurrentState.GetAIPlayerForSlot(0).objective, tower.KillFrame, tower.Health));
+        }
+
         [Theory]
         [InlineData(1, 0, "A")]
         [InlineData(0, 0, "ABC")]

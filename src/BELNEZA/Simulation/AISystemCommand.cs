@@ -22,16 +22,16 @@ namespace BELNEZA.Simulation {
         }
 
         /// <summary>
-        /// Each live agent among the target and the secondary targets, other than the source,
-        /// takes the damage once (TowerDamage if it is an objective) divided by TargetCount. One
-        /// brought to 0 health is killed from the next tick on.
+        /// Each agent not yet killed among the target and the secondary targets, other than the
+        /// source, takes the damage once (TowerDamage if it is an objective) divided by
+        /// TargetCount. One brought to 0 health is killed from the next tick on.
         /// </summary>
         public override void Execute() {
             var ids = new List<string> { Order.Target.AgentID };
             ids.AddRange(Order.SecondaryTargetIDs);
             foreach (string id in ids.Distinct()) {
                 AIRegisters target = _system.GetAgentRegFromID(id);
-                if (target == Order.Source || !_system.IsValidAgentID(id)) {
+                if (target == Order.Source || !_system.IsValidAgentID(id) || target.KillFrame != 0) {
                     continue;
                 }
                 int damage = target.Objective >= 1 ? Order.DamageConfig.TowerDamage : Order.DamageConfig.Damage;
