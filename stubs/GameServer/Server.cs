@@ -1,8 +1,9 @@
 // Stand-in for the game's server, which does not run here and is not rebuilt: an in-process server
 // that answers the client's JSON requests from a state of its own, read from GameServer/state.json
 // when it starts, and changes that state as each request says. Times are seconds since 1970 (UTC);
-// the state file gives the tournament schedule relative to the server's start. A purchase for real
-// money goes to billing, whose stand-in always answers unpaid.
+// the state file gives the tournament schedule relative to the server's start. A gem pack
+// (HARD_CURRENCY product) is bought for real money through billing, whose stand-in always answers
+// unpaid.
 using System;
 using System.IO;
 using System.Linq;
@@ -117,12 +118,12 @@ namespace GameServer
 
         /// <summary>
         /// A free chest spends one of its ready chests (the last one starts the cooldown) and
-        /// gives the upgraded chest's drops once an upgrade is asked for. Any other product is paid
-        /// for in its currency.
+        /// gives the upgraded chest's drops once an upgrade is asked for. A gem pack is for real
+        /// money and unpaid. Any other product is paid for in its currency.
         /// </summary>
         private static JToken Buy(JObject product)
         {
-            if ((bool?)product["realMoney"] == true)
+            if ((string)product["category"] == "HARD_CURRENCY")
             {
                 throw new RequestError("unpaid");
             }
