@@ -104,17 +104,13 @@ namespace BELNEZA.Simulation {
 
         /// <summary>
         /// Handles a raised kill interrupt: the agent is dead from this tick on, or from the next
-        /// one when not immediate. A killed objective scores one for the other player. An agent
-        /// already killed is not killed again.
+        /// one when not immediate. A killed objective scores one for the other player.
         /// </summary>
         public void ApplyKill(bool immediate) {
             if (Interrupt != 1) {
                 return;
             }
             Interrupt = 0;
-            if (KillFrame != 0) {
-                return;
-            }
             KillFrame = AISystem.Instance.TotalTicks + (immediate ? 0 : 1);
             if (Objective >= 1) {
                 AISystem.Instance.CurrentState.GetAIPlayerForSlot(1 - Slot).objective++;
