@@ -54,6 +54,7 @@ namespace Tests.Simulation
         [InlineData(0, 0, "ABC")]
         [InlineData(2, 0, "AC")]
         [InlineData(3, 30, "AB")]
+        [InlineData(3, 90, "ABC")]
         public void AttackReachesItsTargetsAreaClosestOrFieldOfView(int targetCount, int fieldOfView, string hit)
         {
             AIRegisters[] agents = Strike(targetCount, fieldOfView);

@@ -1,4 +1,5 @@
 namespace BELNEZA.Simulation {
+    using System;
     using System.Collections.Generic;
 
     using UnityEngine;
@@ -268,8 +269,8 @@ namespace BELNEZA.Simulation {
 
         /// <summary>
         /// Accepts check when the dot of the unit directions to check and to the main target
-        /// reaches the DamageFieldOfView value. For 30 that threshold is about 0.52; a point on the
-        /// main line gives 1.
+        /// reaches the cosine of the DamageFieldOfView angle. For 30 that threshold is about 0.87;
+        /// a point on the main line gives 1.
         /// </summary>
         public bool InFOV(AIRegisters source, AIRegisters mainTarget, AIRegisters check) {
             FIntVector2 v1;
@@ -284,7 +285,8 @@ namespace BELNEZA.Simulation {
 
             FInt dot = FIntVector2.Dot(v2, v1);
             FInt angleRad = FPoint.PI * source.Data.DamageFieldOfView / 180;
-            return dot.RawValue >= angleRad.RawValue;
+            FInt angleCos = FInt.Create((long)(Math.Cos(angleRad.RawValue / (double)(1 << FInt.SHIFT)) * (1 << FInt.SHIFT)), false);
+            return dot.RawValue >= angleCos.RawValue;
         }
     }
 }
