@@ -97,6 +97,14 @@ namespace Tests.Simulation
         }
 
         [Fact]
+        public void InWorldIsOneInsideTheWorld()
+        {
+            AIRegisters reg = WithProgram(Add("banner", 0, 9000, 31000), "IN_WORLD");
+            Run(1);
+            Assert.Equal(1, reg.Result);
+        }
+
+        [Fact]
         public void LogKillsItselfOnLeavingTheWorldAndItsLinkedBannerFollows()
         {
             AIRegisters log = Add("log", 0, 9000, 31000);
