@@ -38,15 +38,15 @@ namespace BELNEZA.Simulation
                 case (int)AIAgent.ProgramStates.SPAWN:
                     for (int i = 0; i < parent.Data.SpawnOnSpawnUnitID.Count; i++)
                     {
-                        // Unit IDs missing from the unit dictionary are skipped, while every count
-                        // is still added. unitIds can therefore be shorter than spawnCounts.
+                        // Unit IDs missing from the unit dictionary are skipped with their count; a
+                        // unit with no count gets one.
                         if (AISystem.Instance.GameDataProvider.GetUnitJSONDictionary().ContainsKey(Parent.Data.SpawnOnSpawnUnitID[i]))
                         {
                             unitIds.Add(AISystem.Instance.GameDataProvider.GetUnitJSONDictionary()[Parent.Data.SpawnOnSpawnUnitID[i]]);
+                            spawnCounts.Add(i < Parent.Data.SpawnOnSpawnCount.Count ? Parent.Data.SpawnOnSpawnCount[i] : 1);
                         }
                     }
                     SpawnLayout = Parent.Data.SpawnOnSpawnLayout;
-                    spawnCounts.AddRange(Parent.Data.SpawnOnSpawnCount);
                     // An offset of -1 forces level 1. Otherwise the offset is added to the
                     // parent's level, so level 5 with offset 2 gives 7.
                     newLevel = Parent.Data.SpawnOnSpawnLevelOffset == -1 ? 1 : Parent.Data.SpawnOnSpawnLevelOffset + newLevel;
@@ -60,10 +60,10 @@ namespace BELNEZA.Simulation
                         if (AISystem.Instance.GameDataProvider.GetUnitJSONDictionary().ContainsKey(Parent.Data.SpawnOnDeathUnitID[i]))
                         {
                             unitIds.Add(AISystem.Instance.GameDataProvider.GetUnitJSONDictionary()[Parent.Data.SpawnOnDeathUnitID[i]]);
+                            spawnCounts.Add(i < Parent.Data.SpawnOnDeathCount.Count ? Parent.Data.SpawnOnDeathCount[i] : 1);
                         }
                     }
                     SpawnLayout = Parent.Data.SpawnOnDeathLayout;
-                    spawnCounts.AddRange(Parent.Data.SpawnOnDeathCount);
                     newLevel = Parent.Data.SpawnOnDeathLevelOffset == -1 ? 1 : Parent.Data.SpawnOnDeathLevelOffset + newLevel;
                     ActDelay = parent.Data.SpawnOnDeathActDelay;
                     DeployDelay = ((FInt)parent.Data.SpawnOnDeathDeployDelay / (FInt)33).IntValue;
@@ -74,10 +74,10 @@ namespace BELNEZA.Simulation
                         if (AISystem.Instance.GameDataProvider.GetUnitJSONDictionary().ContainsKey(Parent.Data.SpawnCustomUnitID[i]))
                         {
                             unitIds.Add(AISystem.Instance.GameDataProvider.GetUnitJSONDictionary()[Parent.Data.SpawnCustomUnitID[i]]);
+                            spawnCounts.Add(i < Parent.Data.SpawnCustomCount.Count ? Parent.Data.SpawnCustomCount[i] : 1);
                         }
                     }
                     SpawnLayout = Parent.Data.SpawnCustomLayout;
-                    spawnCounts.AddRange(Parent.Data.SpawnCustomCount);
                     newLevel = Parent.Data.SpawnCustomLevelOffset == -1 ? 1 : Parent.Data.SpawnCustomLevelOffset + newLevel;
                     ActDelay = parent.Data.SpawnCustomActDelay;
                     DeployDelay = ((FInt)parent.Data.SpawnCustomDeployDelay / (FInt)33).IntValue;
@@ -88,11 +88,11 @@ namespace BELNEZA.Simulation
                         if (AISystem.Instance.GameDataProvider.GetUnitJSONDictionary().ContainsKey(Parent.Data.SpawnUnitID[i]))
                         {
                             unitIds.Add(AISystem.Instance.GameDataProvider.GetUnitJSONDictionary()[Parent.Data.SpawnUnitID[i]]);
+                            spawnCounts.Add(i < Parent.Data.SpawnCount.Count ? Parent.Data.SpawnCount[i] : 1);
                         }
 
                     }
                     SpawnLayout = Parent.Data.SpawnLayout;
-                    spawnCounts.AddRange(Parent.Data.SpawnCount);
                     newLevel = Parent.Data.SpawnLevelOffset == -1 ? 1 : Parent.Data.SpawnLevelOffset + newLevel;
                     ActDelay = parent.Data.SpawnActDelay;
                     DeployDelay = ((FInt)parent.Data.SpawnDeployDelay / (FInt)33).IntValue;
