@@ -216,6 +216,16 @@ namespace Tests.Menu
         }
 
         [Fact]
+        public void FreeChestWithNoTokensShowsOneChestReady()
+        {
+            LogIn(state => ((JObject)state["products"][0]).Remove("tokens"));
+            FreeChestButton();
+            string text = Scene();
+            Assert.Contains("FreeChestButton/_OpenText", text);
+            Assert.Contains("FreeChestButton/_ChestsAnim clip=BtnFreeChestOpen01", text);
+        }
+
+        [Fact]
         public void CoolingDownButtonRefreshesWhenTheTimerEnds()
         {
             LogIn(state =>

@@ -102,6 +102,10 @@ namespace Hail.UI
             }
             else
             {
+                if (_freeChest.Tokens == null)
+                {
+                    _freeChest.Tokens = new ProductTokens();
+                }
                 if (_freeChest.Tokens.Total <= 0)
                 {
                     _freeChest.Tokens.Count = 1; // if total is 0 manually show 1 chest ready for opening for those that have no tokens returned from the server (for some reason)
