@@ -250,6 +250,14 @@ namespace Tests.Menu
         }
 
         [Fact]
+        public void PanelWithNoCurrentTournamentShowsItHasEnded()
+        {
+            Panel(HailGame.GameResults.PLAYER_WIN, state => state["tournament"] = null);
+            Assert.Null(((HailMenuMode.Config)GameModeManager.Instance.CurrentModeData).MatchResponse);
+            Assert.Contains("_TournamentTimer/_TimeLabel text=\"Has ended\"", Scene());
+        }
+
+        [Fact]
         public void PanelCompletesTheTournamentOnceWhenItsTimeEnds()
         {
             int ended = 0;

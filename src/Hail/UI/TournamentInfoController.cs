@@ -79,8 +79,8 @@ namespace Hail.UI
             // The model already counts the match just played, so one is taken off to draw the
             // board as it was before that match. For example, 3 wins after a win draws 2 and then
             // animates the third.
-            int oldWins = _tournament.Wins;
-            int oldLosses = _tournament.Losses;
+            int oldWins = _tournament == null ? 0 : _tournament.Wins;
+            int oldLosses = _tournament == null ? 0 : _tournament.Losses;
 
             bool animateWin = false;
             bool animateLoss = false;
@@ -255,7 +255,7 @@ namespace Hail.UI
         /// </summary>
         private void OnTournamentExpired()
         {
-            if (!_tournament.Completed)
+            if (_tournament != null && !_tournament.Completed)
             {
                 _tournament.Completed = true;
                 GameEventsManager.Instance.BroadcastMessage(GameEvents.ON_CURRENT_TOURNAMENT_TIMER_ENDED);
