@@ -57,6 +57,8 @@ namespace Tests.Menu
             Assert.Equal(1, Count(text, "_Button alpha=0.5"));
 
             ListCell(list, 2).OnClickCell();
+            ListCell(list, 2).Init(new TournamentListCellController.TournamentListCellConfig { Tournament = GamedataManager.Instance.Gamedata.TournamentData.FindByPK("weekly_draft") }, _joined.Add);
+            ListCell(list, 2).OnClickCell();
             Assert.Equal(0, WindowsManager.GetWindowCountForLayer(UILayer.POPUP));
             ListCell(list, 1).OnClickCell();
             Assert.Contains("10.1.2_TournamentInfo/_Description text=\"Three wins take the crown; one loss ends the run.\"", Scene());

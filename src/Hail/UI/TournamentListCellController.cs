@@ -121,6 +121,11 @@ namespace Hail.UI
 
         public void OnClickCell()
         {
+            if (_tournamentConfig == null || _tournamentConfig.TournamentConfig == null)
+            {
+                return;
+            }
+
             // The phase is worked out again at click time instead of from the button state, so a
             // cell that has not refreshed still opens the matching popup.
             double now = BELNEZA.Client.ClientManager.Instance.GetUTCTime();
