@@ -74,6 +74,6 @@ namespace UnityEngine
 
         public Vector2 anchorMax { get; set; }
 
-        public Vector2 pivot { get; set; }
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
     }
 }

@@ -162,6 +162,12 @@ namespace Tests.Menu
             Assert.Equal(new Vector2(0, 250), above.RectTransform.anchoredPosition);
             Assert.Equal(new Vector2(0.5f, 0), above.RectTransform.pivot);
             Assert.Equal(new Vector2(0, -20), arrow.anchoredPosition);
+
+            GlobalTooltipController top = UIPrefabsManager.Load<GlobalTooltipController>("Hail/0.0_Global/StatsTooltip");
+            top.YOffset = 50;
+            top.RectTransform.sizeDelta = new Vector2(200, 400);
+            GlobalTooltipController.ShowStatsTooltip(top, new Vector3(0, 9, 0));
+            Assert.Equal(new Vector2(0, 560), top.RectTransform.anchoredPosition);
         }
 
         [Fact]

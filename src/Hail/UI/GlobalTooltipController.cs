@@ -161,8 +161,8 @@ namespace Hail.UI
 		}
 
 		/// <summary>
-		/// Same rule as the callout clamp: the rect's centre is kept half its size inside each view
-		/// edge.
+		/// The rect is kept inside each view edge, measured from its pivot: with the pivot at the
+		/// bottom centre, its anchored y stays its full height below the top edge.
 		/// </summary>
 		private static Vector2 ClampTargetPosition(Vector2 targetPosition, RectTransform rectTransform)
 		{
@@ -173,10 +173,10 @@ namespace Hail.UI
 			var clampedAreaBoundaries = new Vector4(-(viewSize.x * xNormalizedPercent), viewSize.y * yNormalizedPercent,
 				viewSize.x * xNormalizedPercent, -(viewSize.y * yNormalizedPercent));
 			var tooltipClampedAreaBoundaries = new Vector4(
-				clampedAreaBoundaries.x + tooltipTransformSize.x * xNormalizedPercent,
-				clampedAreaBoundaries.y - tooltipTransformSize.y * yNormalizedPercent,
-				clampedAreaBoundaries.z - tooltipTransformSize.x * xNormalizedPercent,
-				clampedAreaBoundaries.w + tooltipTransformSize.y * yNormalizedPercent);
+				clampedAreaBoundaries.x + tooltipTransformSize.x * rectTransform.pivot.x,
+				clampedAreaBoundaries.y - tooltipTransformSize.y * (1 - rectTransform.pivot.y),
+				clampedAreaBoundaries.z - tooltipTransformSize.x * (1 - rectTransform.pivot.x),
+				clampedAreaBoundaries.w + tooltipTransformSize.y * rectTransform.pivot.y);
 			var tooltipClampedTargetPosition = new Vector2();
 			tooltipClampedTargetPosition = targetPosition;
 			tooltipClampedTargetPosition.x = Mathf.Clamp(tooltipClampedTargetPosition.x,
