@@ -96,12 +96,12 @@ namespace Hail
             {
                 if (_notificationsList[i].ModeToShow == _currentModeType)
                 {
-                    var temp = _notificationsList[i];
+                    var notification = _notificationsList[i];
                     _playing = true;
-                    PlayNotification(_notificationsList[i],()=>
+                    PlayNotification(notification,()=>
                     {
                         _playing = false;
-                        _notificationsList.Remove(temp);
+                        _notificationsList.Remove(notification);
                         CheckNotifications();
                     });
                     return;

@@ -55,11 +55,11 @@ namespace BELNEZA.Simulation {
                     registers = AISystem.Instance.GetAllRegistersByTeam(AISystem.SlotToTeam(1 - reg.Slot));
                 }
                 for (int i = 0; i < registers.Count; i++) {
-                    AIRegisters cs = registers[i];
-                    if (InEffectiveRange(reg, cs)) {
+                    AIRegisters candidate = registers[i];
+                    if (InEffectiveRange(reg, candidate)) {
                         // IDs are appended to reg.MultiTargetIDs, which this method does not
                         // clear.
-                        AddRegisterToLists(cs, targets, reg.MultiTargetIDs);
+                        AddRegisterToLists(candidate, targets, reg.MultiTargetIDs);
                     }
                 }
             } else if (reg.Data.TargetCount > 1) {

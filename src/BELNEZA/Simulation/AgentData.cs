@@ -481,11 +481,11 @@ namespace BELNEZA.Simulation {
         public static List<AgentData> CreateMultiplesOfAgents( string cardID , int level , List<string> jsons , List<int> counts ) {            
             List<AgentData> agentDataList = new List<AgentData>();
             for ( int j = 0; j < jsons.Count; j++ ) {
-                int countj = 1;
+                int count = 1;
                 if ( counts.Count > j ) {
-                    countj = counts[ j ];
+                    count = counts[ j ];
                 }
-                agentDataList.AddRange( CreateMultipleOfAgent( cardID , level , jsons[ j ] , countj ) );
+                agentDataList.AddRange( CreateMultipleOfAgent( cardID , level , jsons[ j ] , count ) );
             }
             return agentDataList;
         }

@@ -208,7 +208,7 @@ namespace Hail.UI
 
             if (_EndFx != null)
             {
-                _EndFx.PlayEC();
+                _EndFx.Play();
             }
 
             if (!string.IsNullOrEmpty("ui_purchase") && AudioManager.Instance != null)

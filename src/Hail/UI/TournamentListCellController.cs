@@ -33,7 +33,7 @@ namespace Hail.UI
 
         [SerializeField] private TimerWidgetController _Timer;
 
-        private TournamentListCellConfig _tournamentConfig;
+        private TournamentListCellConfig _config;
         private Action<TournamentJoinConfig> _onJoin;
 
         /// <summary>
@@ -54,17 +54,17 @@ namespace Hail.UI
                 return;
             }
 
-            _tournamentConfig = config;
+            _config = config;
             _onJoin = onJoin;
 
             if (_Name != null)
             {
-                _Name.text = LocalizationProvider.Localize(_tournamentConfig.Tournament.NameLocId);
+                _Name.text = LocalizationProvider.Localize(_config.Tournament.NameLocId);
             }
 
             if (_Icon != null)
             {
-                _Icon.sprite = UIPrefabsManager.LoadSprite("Hail/CommonIcons/Tournaments/" + _tournamentConfig.Tournament.Icon);
+                _Icon.sprite = UIPrefabsManager.LoadSprite("Hail/CommonIcons/Tournaments/" + _config.Tournament.Icon);
             }
 
             RefreshTimer();
@@ -74,7 +74,7 @@ namespace Hail.UI
 
         void RefreshTimer()
         {
-            if (_tournamentConfig == null || _tournamentConfig.TournamentConfig == null)
+            if (_config == null || _config.TournamentConfig == null)
             {
                 return;
             }
@@ -86,18 +86,18 @@ namespace Hail.UI
                 // Start time is checked first, so an upcoming tournament always shows the start
                 // countdown. Each timer expiry re-runs this method, which moves the cell to its
                 // next phase.
-                if (_tournamentConfig.TournamentConfig.StartTime > now)
+                if (_config.TournamentConfig.StartTime > now)
                 {
                     SetButtonState(ButtonState.ACTIVE);
-                    _Timer.Init(_tournamentConfig.TournamentConfig.StartTime, () =>
+                    _Timer.Init(_config.TournamentConfig.StartTime, () =>
                     {
                         RefreshTimer();
                     }, LocalizationProvider.Localize("ID_TOURNAMENT_TIMER_STARTS_IN_FORMAT"));
                 }
-                else if (_tournamentConfig.TournamentConfig.EndTime > now)
+                else if (_config.TournamentConfig.EndTime > now)
                 {
                     SetButtonState(ButtonState.ACTIVE);
-                    _Timer.Init(_tournamentConfig.TournamentConfig.EndTime, () =>
+                    _Timer.Init(_config.TournamentConfig.EndTime, () =>
                     {
                         RefreshTimer();
                     }, LocalizationProvider.Localize("ID_TOURNAMENT_TIMER_ENDS_IN_FORMAT"));
@@ -121,7 +121,7 @@ namespace Hail.UI
 
         public void OnClickCell()
         {
-            if (_tournamentConfig == null || _tournamentConfig.TournamentConfig == null)
+            if (_config == null || _config.TournamentConfig == null)
             {
                 return;
             }
@@ -130,15 +130,15 @@ namespace Hail.UI
             // cell that has not refreshed still opens the matching popup.
             double now = BELNEZA.Client.ClientManager.Instance.GetUTCTime();
 
-            if (_tournamentConfig.TournamentConfig.StartTime > now)
+            if (_config.TournamentConfig.StartTime > now)
             {
                 EventInfoPopupController eventInfo = WindowsManager.Open<EventInfoPopupController>("Hail/10.0_Tournament/10.1.2_TournamentInfo", UILayer.POPUP);
-                eventInfo.Init(_tournamentConfig.TournamentConfig.GamedataID, _tournamentConfig.Tournament.NameLocId);
+                eventInfo.Init(_config.TournamentConfig.GamedataID, _config.Tournament.NameLocId);
             }
-            else if (_tournamentConfig.TournamentConfig.EndTime > now)
+            else if (_config.TournamentConfig.EndTime > now)
             {
                 TournamentConfirmController confirmController = WindowsManager.Open<TournamentConfirmController>("Hail/10.0_Tournament/10.1.1_TournamentConfirm", UILayer.POPUP, false);
-                confirmController.Init(_tournamentConfig.Tournament, _tournamentConfig.TournamentConfig, _onJoin);
+                confirmController.Init(_config.Tournament, _config.TournamentConfig, _onJoin);
             }
             else
             {
@@ -148,16 +148,16 @@ namespace Hail.UI
 
         void SetUpEntryFee()
         {
-            if (_EntryFee != null && _tournamentConfig != null)
+            if (_EntryFee != null && _config != null)
             {
-                _EntryFee.text = TournamentManager.GetEntryFeeText(_tournamentConfig.Tournament);
+                _EntryFee.text = TournamentManager.GetEntryFeeText(_config.Tournament);
             }
         }
 
         void SetUpTopPrize()
         {
             // The top prize is the one at MaxWins.
-            ChestData chestData = TournamentManager.GetPrizeChestData(_tournamentConfig.Tournament, _tournamentConfig.Tournament.MaxWins);
+            ChestData chestData = TournamentManager.GetPrizeChestData(_config.Tournament, _config.Tournament.MaxWins);
 
             if (chestData == null)
             {

@@ -9,7 +9,7 @@ namespace Hail.UI
     {
         [SerializeField] private Animation _Animation;
 
-        public void PlayEC()
+        public void Play()
         {
             _Animation.Play();
         }
