@@ -11,7 +11,7 @@ namespace BELNEZA.Simulation {
         public override AIRegisters Execute(AIRegisters reg) {
             // Reads the objective of the player in slot 1 - Slot, the other slot when slots are 0
             // and 1.
-            reg.Result = (int)(AISystem.Instance.CurrentState.GetAIPlayerForSlot(1 - reg.Slot)).objective;
+            reg.Result = AISystem.Instance.CurrentState.GetAIPlayerForSlot(1 - reg.Slot).objective;
             return reg;
         }
     }

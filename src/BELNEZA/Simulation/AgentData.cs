@@ -387,8 +387,7 @@ namespace BELNEZA.Simulation {
             }
             // Both divisions are done in FInt, so the fraction is kept until IntValue converts the
             // result once at the end.
-            int waitTick = ( ( FInt )waitTime / ( FInt )33 / ( FInt )2 ).IntValue;
-            return waitTick;
+            return ( ( FInt )waitTime / ( FInt )33 / ( FInt )2 ).IntValue;
         }
 
         /// <summary>
@@ -400,8 +399,7 @@ namespace BELNEZA.Simulation {
             if( HitSpeed % 200 > 0 ){ 
                 waitTime -= 100;
             }
-            int waitTick = ( ( FInt )waitTime / ( FInt )33 / ( FInt )2 ).IntValue;
-            return waitTick;
+            return ( ( FInt )waitTime / ( FInt )33 / ( FInt )2 ).IntValue;
         }
 
         /// <summary>

@@ -155,8 +155,7 @@ namespace Hail.UI
                     List<TreasureRevealController.TreasureConfig> treasures = new List<TreasureRevealController.TreasureConfig>();
                     for (int i = 0; i < response.Drops.Count; i++)
                     {
-                        TreasureRevealController.TreasureConfig tCr = new TreasureRevealController.TreasureConfig(response.Drops[i]);
-                        treasures.Add(tCr);
+                        treasures.Add(new TreasureRevealController.TreasureConfig(response.Drops[i]));
                     }
         
                     TreasureRevealController.TreasureRevealConfig config = new TreasureRevealController.TreasureRevealConfig();

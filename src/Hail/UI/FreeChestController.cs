@@ -248,8 +248,7 @@ namespace Hail.UI
                     List <TreasureRevealController.TreasureConfig> treasures = new List<TreasureRevealController.TreasureConfig>();
                     for (int i = 0; i < res.Drops.Count; i++)
                     {
-                        TreasureRevealController.TreasureConfig tCr = new TreasureRevealController.TreasureConfig(res.Drops[i]);
-                        treasures.Add(tCr);
+                        treasures.Add(new TreasureRevealController.TreasureConfig(res.Drops[i]));
                     }
 
                     TreasureRevealController.TreasureRevealConfig config = new TreasureRevealController.TreasureRevealConfig();

@@ -28,7 +28,7 @@ namespace Hail.UI
 
         // Use this for initialization
         void Start () {
-            int league = (int)ServiceLocator.Get<IUserStatProvider>().UserStat.League;
+            int league = ServiceLocator.Get<IUserStatProvider>().UserStat.League;
             string upgradeProduct = GamedataProvider.Gamedata.Constants.GetStringConstant("fyber_upgrade_product");
             
             string chestLeague = "bronze";

@@ -180,8 +180,8 @@ namespace Hail.UI
         {
             var xNormalizedPercent = 0.5f;
             var yNormalizedPercent = 0.5f;
-            var calloutTransformSize = new Vector2(calloutTransform.sizeDelta.x, calloutTransform.sizeDelta.y);
-            var viewSize = new Vector2(WindowsManager.Instance.ViewSize.x, WindowsManager.Instance.ViewSize.y);
+            var calloutTransformSize = calloutTransform.sizeDelta;
+            var viewSize = WindowsManager.Instance.ViewSize;
             // The boundaries are packed as (left, top, right, bottom).
             var clampedAreaBoundaries = new Vector4(-(viewSize.x * xNormalizedPercent), viewSize.y * yNormalizedPercent,
                 viewSize.x * xNormalizedPercent, -(viewSize.y * yNormalizedPercent));
@@ -190,8 +190,7 @@ namespace Hail.UI
                 clampedAreaBoundaries.y - calloutTransformSize.y * yNormalizedPercent,
                 clampedAreaBoundaries.z - calloutTransformSize.x * xNormalizedPercent,
                 clampedAreaBoundaries.w + calloutTransformSize.y * yNormalizedPercent);
-            var calloutClampedTargetPosition = new Vector2();
-            calloutClampedTargetPosition = targetPosition;
+            var calloutClampedTargetPosition = targetPosition;
             calloutClampedTargetPosition.x = Mathf.Clamp(calloutClampedTargetPosition.x,
                 calloutClampedAreaBoundaries.x, calloutClampedAreaBoundaries.z);
             calloutClampedTargetPosition.y = Mathf.Clamp(calloutClampedTargetPosition.y,

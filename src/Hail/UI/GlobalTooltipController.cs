@@ -168,8 +168,8 @@ namespace Hail.UI
 		{
 			var xNormalizedPercent = 0.5f;
 			var yNormalizedPercent = 0.5f;
-			var tooltipTransformSize = new Vector2(rectTransform.sizeDelta.x, rectTransform.sizeDelta.y);
-			var viewSize = new Vector2(WindowsManager.Instance.ViewSize.x, WindowsManager.Instance.ViewSize.y);
+			var tooltipTransformSize = rectTransform.sizeDelta;
+			var viewSize = WindowsManager.Instance.ViewSize;
 			var clampedAreaBoundaries = new Vector4(-(viewSize.x * xNormalizedPercent), viewSize.y * yNormalizedPercent,
 				viewSize.x * xNormalizedPercent, -(viewSize.y * yNormalizedPercent));
 			var tooltipClampedAreaBoundaries = new Vector4(
@@ -177,8 +177,7 @@ namespace Hail.UI
 				clampedAreaBoundaries.y - tooltipTransformSize.y * (1 - rectTransform.pivot.y),
 				clampedAreaBoundaries.z - tooltipTransformSize.x * (1 - rectTransform.pivot.x),
 				clampedAreaBoundaries.w + tooltipTransformSize.y * rectTransform.pivot.y);
-			var tooltipClampedTargetPosition = new Vector2();
-			tooltipClampedTargetPosition = targetPosition;
+			var tooltipClampedTargetPosition = targetPosition;
 			tooltipClampedTargetPosition.x = Mathf.Clamp(tooltipClampedTargetPosition.x,
 				tooltipClampedAreaBoundaries.x, tooltipClampedAreaBoundaries.z);
 			tooltipClampedTargetPosition.y = Mathf.Clamp(tooltipClampedTargetPosition.y,
