@@ -59,12 +59,12 @@ namespace Hail
 
         private void OnEnable()
         {
-            GameEventsManager.Instance.RegisterListener("ON_GAME_MODE_READY", OnGameModeReady);
+            GameEventsManager.Instance.RegisterListener(GameEvents.ON_GAME_MODE_READY, OnGameModeReady);
         }
 
         private void OnDisable()
         {
-            GameEventsManager.Instance.UnregisterListener("ON_GAME_MODE_READY", OnGameModeReady);
+            GameEventsManager.Instance.UnregisterListener(GameEvents.ON_GAME_MODE_READY, OnGameModeReady);
         }
         
         private void AddNotificationInternal(NotificationInfo notification)

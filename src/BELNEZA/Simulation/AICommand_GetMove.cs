@@ -18,7 +18,7 @@ namespace BELNEZA.Simulation {
         /// becomes purely vertical. Its speed is fixed on the first river tick in RiverJumpY.
         /// </summary>
         void AdjustMoveForSpecialMoves(AIRegisters reg) {
-            if (reg.Data.CanJumpRiver > 0 && reg.Data.MoveType == 1) {//ground moves only
+            if (reg.Data.CanJumpRiver > 0 && reg.Data.MoveType == (int)AgentUtility.MoveTypes.GROUND) {//ground moves only
                 bool onRiver = AIWorld.OnRiver(reg.PosX, reg.PosY);
                 bool futureRiver = AIWorld.OnRiver((reg.PosX + reg.MoveX), (reg.PosY + reg.MoveY));
                 if (futureRiver) {
@@ -57,7 +57,7 @@ namespace BELNEZA.Simulation {
             y = target.Registers.PosY;
             int newX = 0;
             int newY = 0;
-            if (reg.Data.MoveType == 1) {//ground move
+            if (reg.Data.MoveType == (int)AgentUtility.MoveTypes.GROUND) {//ground move
                 int team = AISystem.SlotToTeam(reg.Slot);
                 bool pathFollow = false;
                 if (target.Registers.Objective >= 1) {//hardcoded check
@@ -66,7 +66,7 @@ namespace BELNEZA.Simulation {
                         newY = reg.PosY;
                          // The waypoint is 2000 ahead along y: team 0 advances toward +y, the
                          // other team toward -y.
-                         newY += (team == 0) ? 2000 : -2000;
+                         newY += (team == AITargetInfo.T0) ? 2000 : -2000;
                         pathFollow = true;
                     }
                     AdjustPathFollowForSpecialMoves(reg, ref pathFollow); //tag walk or tag spawn

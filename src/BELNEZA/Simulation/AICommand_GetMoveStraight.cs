@@ -26,7 +26,7 @@ namespace BELNEZA.Simulation {
             reg.CurrentGridSpeed = AgentUtility.MoveSpeed.GetGridSpeed(finalMS);
             reg.MoveX = 0;
             reg.MoveY = reg.CurrentGridSpeed; //move along y axis 
-            if (AISystem.SlotToTeam(reg.Slot) == 1) {
+            if (AISystem.SlotToTeam(reg.Slot) == AITargetInfo.T1) {
                 reg.MoveY = -reg.MoveY;
             }
             return reg;
