@@ -111,14 +111,14 @@ namespace BELNEZA.Simulation
                         TowerDamage = source.Data.CrownTowerDamage;
                     }
                     // Any path that leaves TowerDamage at 0 falls back to Damage.
-                    if (TowerDamage == 0) { TowerDamage = Damage; ; }
+                    if (TowerDamage == 0) { TowerDamage = Damage; }
 
                     if (source.Data.DamageCurveString != null && source.Data.DamageCurveString.Count > 0)
                     {
                         var curveMod = AgentUtility.GetDamageAtCurve(source.Data, source.Combo);
                         // Negative values become 0 instead of being scaled by the curve.
                         Damage = (Damage < 0) ? 0 : AIMath.IntPercent(Damage, curveMod);
-                        TowerDamage = (TowerDamage < 0) ? 0 : AIMath.IntPercent(TowerDamage, curveMod); ;
+                        TowerDamage = (TowerDamage < 0) ? 0 : AIMath.IntPercent(TowerDamage, curveMod);
                     }
                     break;
                 case AIAgent.ProgramStates.DEATH:

@@ -210,7 +210,7 @@ namespace Hail.UI
                 _EndFx.Play();
             }
 
-            if (!string.IsNullOrEmpty("ui_purchase") && AudioManager.Instance != null)
+            if (AudioManager.Instance != null)
             {
                 AudioManager.Instance.PlayFromAudioBank("ui_purchase");
             }

@@ -49,7 +49,7 @@ namespace Hail.UI
             List<Product> freeChestProducts = ProductsManager.Instance.FilterByCategory(ProductsManager.ProductCategory.FREE_CHEST);
             // With no free-chest product only the cooldown animation plays. _freeChest keeps any
             // value from an earlier refresh, so OnClick still acts on it.
-            if (freeChestProducts == null || (freeChestProducts != null && freeChestProducts.Count <= 0))
+            if (freeChestProducts == null || freeChestProducts.Count <= 0)
             {
                 if (_ChestsAnim != null)
                 {
